@@ -83,7 +83,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 			ipAddressControl.Enabled = ac.CheckEditable(ParamIDs.IpAddress);
 			subnetIpAddressControl.Enabled = ac.CheckEditable(ParamIDs.SubnetMask);
 			gatewayIpAddressControl.Enabled = ac.CheckEditable(ParamIDs.Gateway);
-			webServerCheckBox.Enabled = ac.CheckEditable(ParamIDs.Gateway);
+			webServerCheckBox.Enabled = ac.CheckEditable(ParamIDs.WebServer);
 
 			transferRateComboBox.Enabled = ac.CheckEditable(ParamIDs.TransferRate);
 			transferRateComboBox.DropDownStyle = ac.CheckEditable(ParamIDs.TransferRate) ? ComboBoxStyle.DropDownList : ComboBoxStyle.Simple;

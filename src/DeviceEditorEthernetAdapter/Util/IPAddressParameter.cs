@@ -1,7 +1,7 @@
-using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.Core;
+using PELTELOR.ElreVia.DeviceObject;
+using PELTELOR.ElreVia.Core;
 
-namespace _3S.ElreVia.DeviceEditorEthernetAdapter.Util
+namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Util
 {
 	public class IPAddressParameter : ParamAdapter
 	{
