@@ -36,7 +36,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 
 		public override IEditorPage[] Pages
 		{
-			get { return new IEditorPage[] { _configPage, _systemConfigPage }; }
+			get { return Array.FindAll(new IEditorPage[] { _configPage, _systemConfigPage }, page => page == _configPage ? _showConfigPage : _showSystemConfigPage); }
 		}
 		public override void Reload()
 		{
