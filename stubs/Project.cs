@@ -85,7 +85,7 @@ namespace PELTELOR.ElreVia.StandIn
 		public string Name { get; }
 		public string BaseType { get; }
 		public IParameterSection Section { get; }
-		public KeyValuePair<string, string>[] EnumerationValues { get; internal set; } = new KeyValuePair<string, string>[0];
+		public KeyValuePair<string, string>[] EnumerationValues { get; set; } = new KeyValuePair<string, string>[0];
 		public string Value
 		{
 			get { return _value; }
