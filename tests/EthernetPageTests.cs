@@ -23,12 +23,6 @@ namespace DeviceEditorEthernetAdapter.Tests
 			return provider.GetError(host.Find<TextBox>(Settings + textBox));
 		}
 
-		/// <summary>Types into the fourth field of an IP address control, as a user would.</summary>
-		static void TypeLastByte(IPAddressControl control, string text)
-		{
-			control.Controls.OfType<TextBox>().First().Text = text;
-		}
-
 		[Fact]
 		public void FactoryPicksModuleType111AndTheEditorShowsTheAllowedPages()
 		{
@@ -77,7 +71,7 @@ namespace DeviceEditorEthernetAdapter.Tests
 			{
 				host.Find<TextBox>(Settings + "networkNameTextBox").Text = "plc-2";
 				host.Find<TextBox>(Settings + "interfaceNameTextBox").Text = "eth5";
-				TypeLastByte(host.Find<IPAddressControl>(Settings + "ipAddressControl"), "99");
+				SystemConfigPageTests.TypeLastByte(host.Find<IPAddressControl>(Settings + "ipAddressControl"), "99");
 				host.Find<ComboBox>(Settings + "transferRateComboBox").SelectedIndex = 3;
 				host.Find<ComboBox>(Settings + "etherNetProtocol").SelectedIndex = 2;
 				host.Find<RadioButton>(Settings + "dhcpRadioButton").Checked = true;
