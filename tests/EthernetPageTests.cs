@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -36,9 +35,7 @@ namespace DeviceEditorEthernetAdapter.Tests
 			using (var host = new TestHost(t => TestHost.Edit(t, "allowedPages=\"EthernetPage EthernetSystemConfigPage\"", "allowedPages=\"EthernetSystemConfigPage\"")))
 				Assert.IsType<EthernetSystemConfigPage>(host.Editor.Pages.Single());
 
-			string path = Path.GetTempFileName();
-			File.WriteAllText(path, TestHost.Edit(File.ReadAllText(TestHost.Description), "moduleType=\"111\"", "moduleType=\"112\""));
-			Connector other = Project.Load(path).Devices.SelectMany(d => d.Connectors).Single();
+			Connector other = Project.Load(TestHost.Write(t => TestHost.Edit(t, "moduleType=\"111\"", "moduleType=\"112\""))).Devices.SelectMany(d => d.Connectors).Single();
 			var ethernetFactory = new EthernetEditorFactory();
 			Assert.Equal(-1, ethernetFactory.GetMatch(other.Device, other));
 			Assert.Null(ethernetFactory.Create(other.Device, other, null));

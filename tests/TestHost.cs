@@ -40,13 +40,7 @@ namespace DeviceEditorEthernetAdapter.Tests
 
 		public TestHost(Func<string, string> edit = null, Action<TestHost> beforeEditor = null)
 		{
-			string path = Description;
-			if (edit != null)
-			{
-				path = Path.GetTempFileName();
-				File.WriteAllText(path, edit(File.ReadAllText(Description)));
-			}
-			Project = Host.Start(path, Form);
+			Project = Host.Start(edit == null ? Description : Write(edit), Form);
 			ComponentModel.Singleton.Register<IMessageServiceWithKeys>(Messages);
 			Connector = Project.Devices.SelectMany(d => d.Connectors).Single();
 			beforeEditor?.Invoke(this);
@@ -82,6 +76,14 @@ namespace DeviceEditorEthernetAdapter.Tests
 			foreach (string name in path.Split('/'))
 				control = control.Controls.Find(name, true).First();
 			return (T)control;
+		}
+
+		/// <summary>The shipped description, edited, in a file of its own.</summary>
+		public static string Write(Func<string, string> edit)
+		{
+			string path = Path.GetTempFileName();
+			File.WriteAllText(path, edit(File.ReadAllText(Description)));
+			return path;
 		}
 
 		public static string Edit(string text, string from, string to)
