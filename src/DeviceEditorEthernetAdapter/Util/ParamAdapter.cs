@@ -32,49 +32,10 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Util
 		protected abstract void Wrap(IParameter param);
 	}
 
-	public class StringParameter : ParamAdapter
-	{
-		private string _value;
-
-		protected override void Wrap(IParameter param)
-		{
-			if (Exists)
-				_value = ParamUtil.ParseValue<string>(param.Value);
-		}
-
-		public string StringValue
-		{
-			get { return _value; }
-		}
-
-		public static implicit operator string(StringParameter param)
-		{
-			return param.StringValue;
-		}
-	}
-
-	public class BoolParameter : ParamAdapter
-	{
-		private bool _value;
-
-		protected override void Wrap(IParameter param)
-		{
-			if (Exists)
-				_value = ParamUtil.ParseValue<bool>(param.Value);
-		}
-
-		public bool BooleanValue
-		{
-			get { return _value; }
-		}
-
-		public static implicit operator bool(BoolParameter param)
-		{
-			return param.BooleanValue;
-		}
-	}
-
-	public class NumberParameter<T> : ParamAdapter
+	/// <summary>
+	/// A parameter whose IEC literal reads as one value of T.
+	/// </summary>
+	public abstract class ValueParameter<T> : ParamAdapter
 	{
 		private T _value;
 
@@ -84,14 +45,38 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Util
 				_value = ParamUtil.ParseValue<T>(param.Value);
 		}
 
-		public T NumericValue
+		protected T Value
 		{
 			get { return _value; }
 		}
 
-		public static implicit operator T(NumberParameter<T> param)
+		public static implicit operator T(ValueParameter<T> param)
 		{
-			return param.NumericValue;
+			return param.Value;
+		}
+	}
+
+	public class StringParameter : ValueParameter<string>
+	{
+		public string StringValue
+		{
+			get { return Value; }
+		}
+	}
+
+	public class BoolParameter : ValueParameter<bool>
+	{
+		public bool BooleanValue
+		{
+			get { return Value; }
+		}
+	}
+
+	public class NumberParameter<T> : ValueParameter<T>
+	{
+		public T NumericValue
+		{
+			get { return Value; }
 		}
 	}
 
