@@ -28,8 +28,7 @@ namespace PELTELOR.ElreVia.Core.Components
 	[AttributeUsage(AttributeTargets.Class)]
 	public class TypeGuidAttribute : Attribute
 	{
-		public TypeGuidAttribute(string guid) { Guid = new Guid(guid); }
-		public Guid Guid { get; }
+		public TypeGuidAttribute(string guid) { }
 	}
 
 	public interface ISystemInstanceRequiresInitialization
@@ -43,8 +42,7 @@ namespace PELTELOR.ElreVia.Core.OnlineHelp
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class AssociatedOnlineHelpTopicAttribute : Attribute
 	{
-		public AssociatedOnlineHelpTopicAttribute(string topic) { Topic = topic; }
-		public string Topic { get; }
+		public AssociatedOnlineHelpTopicAttribute(string topic) { }
 	}
 }
 
@@ -76,7 +74,6 @@ namespace PELTELOR.ElreVia.Core.Objects
 		Guid ParentObjectGuid { get; }
 		Guid[] SubObjectGuids { get; }
 		Type ObjectType { get; }
-		string Name { get; }
 	}
 
 	public interface IMetaObject : IMetaObjectStub

@@ -34,10 +34,7 @@ namespace PELTELOR.ElreVia.DeviceObject
 		string Name { get; }
 	}
 
-	public interface IStringRef
-	{
-		string Default { get; }
-	}
+	public interface IStringRef { }
 
 	public interface IStringTable
 	{

@@ -156,7 +156,7 @@ namespace PELTELOR.ElreVia.StandIn
 
 		public IParameter AddParameter(long id, IStringRef name, IStringRef unit, AccessRight onlineAccess, AccessRight offlineAccess, ChannelType channelType, string type, IParameterSection section)
 		{
-			return Add(new Parameter(id, name.Default, onlineAccess, offlineAccess, type, section));
+			return Add(new Parameter(id, ((StringRef)name).Default, onlineAccess, offlineAccess, type, section));
 		}
 
 		public void RemoveParameter(long id)
@@ -166,7 +166,7 @@ namespace PELTELOR.ElreVia.StandIn
 
 		public IParameterSection AddParameterSection(IStringRef name, IStringRef description, int position)
 		{
-			var section = new ParameterSection { Name = name.Default };
+			var section = new ParameterSection { Name = ((StringRef)name).Default };
 			_sections.Insert(position < 0 ? _sections.Count : position, section);
 			return section;
 		}
@@ -198,7 +198,7 @@ namespace PELTELOR.ElreVia.StandIn
 			return meta;
 		}
 
-		public DeviceObject Device(string name) { return Devices.First(d => d.MetaObject.Name == name); }
+		public DeviceObject Device(string name) { return Devices.First(d => ((MetaObject)d.MetaObject).Name == name); }
 
 		void Add(IObject obj, string name, IObject parent)
 		{
