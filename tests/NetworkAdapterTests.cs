@@ -23,6 +23,8 @@ namespace DeviceEditorEthernetAdapter.Tests
 
 		static string Mac(NetworkInterface nic) { return BitConverter.ToString(nic.GetPhysicalAddress().GetAddressBytes().Concat(new byte[6]).Take(6).ToArray()).Replace('-', ':'); }
 
+		static string MacLiteral { get { return "[" + string.Join(", ", Mac(Nic).Split(':').Select(b => "16#" + b)) + "]"; } }
+
 		/// <summary>Runs answer on the adapter dialog once it is open; returns whether it opened.</summary>
 		static bool WithDialog(Action<NetworkAdapterForm, ListView> answer, Action open)
 		{
@@ -73,7 +75,7 @@ namespace DeviceEditorEthernetAdapter.Tests
 				Assert.Equal(Nic.Name, host.Find<TextBox>("_interfaceNameTextBox").Text);
 				Assert.Equal("'" + Nic.Name + "'", host[12]);
 				Assert.Equal("[" + string.Join(", ", NicIP) + "]", host[0]);
-				Assert.Equal("[" + string.Join(", ", Mac(Nic).Split(':').Select(b => "16#" + b)) + "]", host[9]);
+				Assert.Equal(MacLiteral, host[9]);
 			}
 		}
 
@@ -86,7 +88,7 @@ namespace DeviceEditorEthernetAdapter.Tests
 				Assert.True(WithDialog((form, list) => Pick(form, list, Nic.Name), () => Click(host, "_selectInterfaceButton")));
 				Assert.Equal("'" + Nic.Name + "'", host[10]);
 				Assert.Equal("[192, 168, 0, 10]", host[0]);
-				Assert.NotEqual("[16#00, 16#00, 16#00, 16#00, 16#00, 16#00]", host[9]);
+				Assert.Equal(MacLiteral, host[9]);
 			}
 			// The legacy PLC answers 770 to the adapter query; the legacy query lists the adapters.
 			using (var host = new TestHost(t => TestHost.Edit(t, "<device name=\"PLC_1\">", "<device name=\"PLC_1\" adapterService=\"legacy\">")))
