@@ -68,11 +68,11 @@ namespace ExampleHost
 				tab.Controls.Add(page.Control);
 				tabs.TabPages.Add(tab);
 			}
-			// Leaving a page commits it, so the other page reloads what it wrote.
-			tabs.Deselecting += (sender, e) => _editor.Save(true);
+			// Leaving a page commits the editor and reloads it, so the other page shows what was written.
+			tabs.Deselecting += (sender, e) => { _editor.Save(true); _editor.Reload(); };
 
 			var save = new Button { Text = "Save", Dock = DockStyle.Right };
-			save.Click += (sender, e) => { _editor.Save(true); PrintParameters(); };
+			save.Click += (sender, e) => { _editor.Save(true); _editor.Reload(); PrintParameters(); };
 			var online = new CheckBox { Text = "Online", Dock = DockStyle.Left };
 			online.CheckedChanged += (sender, e) =>
 			{
