@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
@@ -15,16 +14,14 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 			get { return resourceMan ?? (resourceMan = new ResourceManager(typeof(Strings).FullName, typeof(Strings).Assembly)); }
 		}
 
-		internal static CultureInfo Culture { get; set; }
-
-		internal static string ConfiguredParameters { get { return ResourceManager.GetString("ConfiguredParameters", Culture); } }
-		internal static string CurrentSettings { get { return ResourceManager.GetString("CurrentSettings", Culture); } }
-		internal static string ConfigPageName { get { return ResourceManager.GetString("ConfigPageName", Culture); } }
-		internal static string ErrorStringLength { get { return ResourceManager.GetString("ErrorStringLength", Culture); } }
-		internal static string ErrorInvalidInterfaceName { get { return ResourceManager.GetString("ErrorInvalidInterfaceName", Culture); } }
-		internal static string ErrorInvalidHostname { get { return ResourceManager.GetString("ErrorInvalidHostname", Culture); } }
-		internal static string ErrorNonASCII { get { return ResourceManager.GetString("ErrorNonASCII", Culture); } }
-		internal static string ErrorReadOnlyNIC { get { return ResourceManager.GetString("ErrorReadOnlyNIC", Culture); } }
-		internal static string PromptChangeComSettings { get { return ResourceManager.GetString("PromptChangeComSettings", Culture); } }
+		internal static string ConfiguredParameters { get { return ResourceManager.GetString("ConfiguredParameters"); } }
+		internal static string CurrentSettings { get { return ResourceManager.GetString("CurrentSettings"); } }
+		internal static string ConfigPageName { get { return ResourceManager.GetString("ConfigPageName"); } }
+		internal static string ErrorStringLength { get { return ResourceManager.GetString("ErrorStringLength"); } }
+		internal static string ErrorInvalidInterfaceName { get { return ResourceManager.GetString("ErrorInvalidInterfaceName"); } }
+		internal static string ErrorInvalidHostname { get { return ResourceManager.GetString("ErrorInvalidHostname"); } }
+		internal static string ErrorNonASCII { get { return ResourceManager.GetString("ErrorNonASCII"); } }
+		internal static string ErrorReadOnlyNIC { get { return ResourceManager.GetString("ErrorReadOnlyNIC"); } }
+		internal static string PromptChangeComSettings { get { return ResourceManager.GetString("PromptChangeComSettings"); } }
 	}
 }
