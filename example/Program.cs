@@ -70,9 +70,12 @@ namespace ExampleHost
 			}
 			// Leaving a page commits the editor and reloads it, so the other page shows what was written.
 			tabs.Deselecting += (sender, e) => { _editor.Save(true); _editor.Reload(); };
+			// Mono paints no control that its children cover, as the pages are; they re-apply their model
+			// when painted, so each control of the shown page is invalidated.
+			tabs.Selected += (sender, e) => InvalidateAll(e.TabPage);
 
 			var save = new Button { Text = "Save", Dock = DockStyle.Right };
-			save.Click += (sender, e) => { _editor.Save(true); _editor.Reload(); PrintParameters(); };
+			save.Click += (sender, e) => { _editor.Save(true); _editor.Reload(); InvalidateAll(tabs.SelectedTab); PrintParameters(); };
 			var online = new CheckBox { Text = "Online", Dock = DockStyle.Left };
 			online.CheckedChanged += (sender, e) =>
 			{
@@ -87,6 +90,13 @@ namespace ExampleHost
 			bar.Controls.Add(online);
 			Controls.Add(tabs);
 			Controls.Add(bar);
+		}
+
+		static void InvalidateAll(Control control)
+		{
+			control.Invalidate();
+			foreach (Control child in control.Controls)
+				InvalidateAll(child);
 		}
 
 		void PrintParameters()
