@@ -58,6 +58,13 @@ namespace DeviceEditorEthernetAdapter.Tests
 				Assert.False(host.Find<CheckBox>(Settings + "webServerCheckBox").Enabled);
 				Assert.True(host.Find<IPAddressControl>(Settings + "gatewayIpAddressControl").Enabled);
 				Assert.True(host.Find<TextBox>(Settings + "networkNameTextBox").Enabled);
+
+				// Each change notice of the model names one of its properties.
+				var model = new EthernetConfigModel();
+				var notices = new System.Collections.Generic.List<string>();
+				model.PropertyChanged += (sender, e) => notices.Add(e.PropertyName);
+				model.LoadData(host.Connector);
+				Assert.All(notices, name => Assert.NotNull(typeof(EthernetConfigModel).GetProperty(name)));
 			}
 		}
 

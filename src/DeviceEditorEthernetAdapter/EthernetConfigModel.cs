@@ -132,8 +132,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 		public string ReadOnlyNIC
 		{
 			get { return _ReadOnlyNIC; }
-			// The change notice uses the name "ReadOnlyNICs", not the property name.
-			set { _ReadOnlyNIC = value; NotifyPropertyChanged("ReadOnlyNICs"); }
+			set { _ReadOnlyNIC = value; NotifyPropertyChanged("ReadOnlyNIC"); }
 		}
 
 		public uint MaxDeviceNameLength { get { return _maxDeviceNameLength; } }

@@ -13,7 +13,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Adapters
 		ALIAS_IP					= 2,
 		DYNAMIC_IP					= 4,
 		FIX_IP						= 8,
-		IP_CHANGE_ALLOWED			= 10,
-		GATEWAY_INFO_VALID			= 20
+		IP_CHANGE_ALLOWED			= 0x10,
+		GATEWAY_INFO_VALID			= 0x20
 	}
 }

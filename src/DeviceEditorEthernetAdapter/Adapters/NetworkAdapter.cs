@@ -23,6 +23,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Adapters
             IAdapterInfo retAdapter = null;
 
             NetworkAdapterService service = null;
+            NetworkAdapterForm frm = null;
 
             try
             {
@@ -51,7 +52,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Adapters
                     throw new Exception(msg);
                 }
 
-                NetworkAdapterForm frm = new NetworkAdapterForm();
+                frm = new NetworkAdapterForm();
                 frm.Init(infos, configuredAdapter);
                 // The column flags are pushed to the form after Init and before the dialog is
                 // shown.
@@ -82,6 +83,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.Adapters
                     }
                     catch { }
                 }
+                if (frm != null) frm.Dispose();
                 // Restores the cursor even if opening the service threw before the earlier reset.
                 if (owner != null) owner.Cursor = Cursors.Default;
             }
