@@ -146,7 +146,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 		public override void LoadData(IConnector con)
 		{
 			ParameterSetAdapter psetAd = new ParameterSetAdapter( con.HostParameterSet as IParameterSet2);
-			StringParameter parDeviceName = psetAd.ReadString(5L);
+			StringParameter parDeviceName = psetAd.ReadString((long)ParamIDs.DeviceName);
 			if (parDeviceName.Exists)
 			{
 				// Byte size minus one; a 17-byte string parameter of 136 bits gives 16 usable
@@ -154,22 +154,22 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 				_maxDeviceNameLength = ((uint)((parDeviceName.Parameter.GetBitSize() / 8) & 0xffff)) - 1;
 			}
 			DeviceName = parDeviceName;
-			StringParameter parInterfaceName = psetAd.ReadString(10L);
+			StringParameter parInterfaceName = psetAd.ReadString((long)ParamIDs.InterfaceName);
 			if (parInterfaceName.Exists)
 			{
 				_maxInterfaceNameLength = (uint)((parInterfaceName.Parameter.GetBitSize() / 8 & 0xffff)) - 1;
 			}
 			InterfaceName = parInterfaceName;
-			Gateway = psetAd.ReadArray<byte>(2L);
-			IpAddress = psetAd.ReadArray<byte>(0L);
-			IPConfigMode = psetAd.ReadNumber<byte>(4L);
-			SubnetMask = psetAd.ReadArray<byte>(1L);
-			TransferRate = psetAd.ReadNumber<byte>(3L);
-			WebServer = psetAd.ReadBool(6L);
+			Gateway = psetAd.ReadArray<byte>((long)ParamIDs.Gateway);
+			IpAddress = psetAd.ReadArray<byte>((long)ParamIDs.IpAddress);
+			IPConfigMode = psetAd.ReadNumber<byte>((long)ParamIDs.IpConfigMode);
+			SubnetMask = psetAd.ReadArray<byte>((long)ParamIDs.SubnetMask);
+			TransferRate = psetAd.ReadNumber<byte>((long)ParamIDs.TransferRate);
+			WebServer = psetAd.ReadBool((long)ParamIDs.WebServer);
 			// Protocol is shown only when parameter 11 exists; SaveData writes it under the same
 			// condition.
-			EthernetProtocolVisible = psetAd.ReadNumber<byte>(11L).Exists;
-			EtherNetProtocol = psetAd.ReadNumber<byte>(11L).NumericValue;
+			EthernetProtocolVisible = psetAd.ReadNumber<byte>((long)ParamIDs.EthernetProtocol).Exists;
+			EtherNetProtocol = psetAd.ReadNumber<byte>((long)ParamIDs.EthernetProtocol).NumericValue;
 			// Read from id 10000003 and never written back.
 			ReadOnlyNIC = psetAd.ReadString(10000003L);
 		}
@@ -181,16 +181,16 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 		{
 			ParameterSetAdapter psetAd = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
 
-			psetAd.Write(5L, DeviceName);
-			psetAd.Write(2L, Gateway);
-			psetAd.Write(0L, IpAddress);
-			psetAd.Write(4L, IPConfigMode);
-			psetAd.Write(10L, InterfaceName);
-			psetAd.Write(1L, SubnetMask);
-			psetAd.Write(3L, TransferRate);
-			psetAd.Write(6L, WebServer);
+			psetAd.Write((long)ParamIDs.DeviceName, DeviceName);
+			psetAd.Write((long)ParamIDs.Gateway, Gateway);
+			psetAd.Write((long)ParamIDs.IpAddress, IpAddress);
+			psetAd.Write((long)ParamIDs.IpConfigMode, IPConfigMode);
+			psetAd.Write((long)ParamIDs.InterfaceName, InterfaceName);
+			psetAd.Write((long)ParamIDs.SubnetMask, SubnetMask);
+			psetAd.Write((long)ParamIDs.TransferRate, TransferRate);
+			psetAd.Write((long)ParamIDs.WebServer, WebServer);
 			if (EthernetProtocolVisible)
-				psetAd.Write(11L, EtherNetProtocol);
+				psetAd.Write((long)ParamIDs.EthernetProtocol, EtherNetProtocol);
 		}
 
 		#endregion

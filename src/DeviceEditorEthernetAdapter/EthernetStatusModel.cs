@@ -187,22 +187,22 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 			try
 			{
 				IParameterSet ps = con.HostParameterSet;
-				wm.CreateWatchpoint(ps.GetParameter(105L), (varRef) => { DeviceName = wm.GetValue<string>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(102L), (varRef) => { Gateway = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(110L), (varRef) => { InterfaceName = wm.GetValue<string>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(100L), (varRef) => { IpAddress = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(104L), (varRef) => { IPConfigMode = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(109L), (varRef) => { MAC = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(101L), (varRef) => { SubnetMask = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(106L), (varRef) => { WebServer = wm.GetValue<bool>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(108L), (varRef) => { ModuleStatus = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(107L), (varRef) => { NetworkStatus = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter(103L), (varRef) => { TransferRate = wm.GetValue<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.DeviceName), (varRef) => { DeviceName = wm.GetValue<string>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.Gateway), (varRef) => { Gateway = wm.GetArray<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.InterfaceName), (varRef) => { InterfaceName = wm.GetValue<string>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpAddress), (varRef) => { IpAddress = wm.GetArray<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpConfigMode), (varRef) => { IPConfigMode = wm.GetValue<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.MAC), (varRef) => { MAC = wm.GetArray<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.SubnetMask), (varRef) => { SubnetMask = wm.GetArray<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.WebServer), (varRef) => { WebServer = wm.GetValue<bool>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.ModuleStatus), (varRef) => { ModuleStatus = wm.GetValue<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.NetworkStatus), (varRef) => { NetworkStatus = wm.GetValue<byte>(varRef); });
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.TransferRate), (varRef) => { TransferRate = wm.GetValue<byte>(varRef); });
 				// Parameter 111 is optional, so its watchpoint is made only when it exists.
-				EthernetProtocolVisible = ps.GetParameter(111L) != null;
+				EthernetProtocolVisible = ps.GetParameter((long)OnlineParamIDs.EthernetProtocol) != null;
 				if (EthernetProtocolVisible)
 				{
-					wm.CreateWatchpoint(ps.GetParameter(111L), (varRef) => { EtherNetProtocol = wm.GetValue<byte>(varRef); });
+					wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.EthernetProtocol), (varRef) => { EtherNetProtocol = wm.GetValue<byte>(varRef); });
 				}
 			}
 			catch(Exception)

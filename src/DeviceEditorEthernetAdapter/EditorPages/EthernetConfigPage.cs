@@ -118,7 +118,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 			var paramSetAdapter = new ParameterSetAdapter(connector.HostParameterSet as IParameterSet2);
 			// This host parameter decides whether the live status pages are set up at all. When it
 			// is false, statusModel and watchpointMonitor stay null.
-			var onlineInformationParameter = paramSetAdapter.ReadBool(10000002);
+			var onlineInformationParameter = paramSetAdapter.ReadBool((long)OnlineParamIDs.OnlineStatusScreenEnabled);
 			_onlineStatusScreenEnabled = onlineInformationParameter.BooleanValue;
 			
 			if (_onlineStatusScreenEnabled)

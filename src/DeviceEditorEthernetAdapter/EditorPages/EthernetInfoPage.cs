@@ -42,8 +42,8 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 		public void ConfigureComponents(IConnector con)
 		{
 			var parameterSetAdapter = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
-			networkEnumValues = parameterSetAdapter.ReadEnumeration<byte>(107).EnumValues;
-			moduleEnumValues = parameterSetAdapter.ReadEnumeration<byte>(108).EnumValues;
+			networkEnumValues = parameterSetAdapter.ReadEnumeration<byte>((long)OnlineParamIDs.NetworkStatus).EnumValues;
+			moduleEnumValues = parameterSetAdapter.ReadEnumeration<byte>((long)OnlineParamIDs.ModuleStatus).EnumValues;
 		}
 
 		public void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -95,21 +95,21 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 
 		public void ConfigureComponents(IConnector con) {
 			ParameterSetAdapter a = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
-			ExtEnumerationValue<byte>[] transferRates = a.ReadEnumeration<byte>(3).EnumValues;
+			ExtEnumerationValue<byte>[] transferRates = a.ReadEnumeration<byte>((long)ParamIDs.TransferRate).EnumValues;
 			transferRateComboBox.DataSource = transferRates;
 			transferRateComboBox.DisplayMember = "VisibleName";
 			transferRateComboBox.ValueMember = "Value";
 
-			bool interfaceNameVisible = a.ReadBool(10000001L).BooleanValue;
+			bool interfaceNameVisible = a.ReadBool((long)OnlineParamIDs.InterfaceNameVisible).BooleanValue;
 			interfaceNamePanel.Visible = interfaceNameVisible;
 
-			bool webServerVisible = a.ReadBool(10000000L).BooleanValue;
+			bool webServerVisible = a.ReadBool((long)OnlineParamIDs.WebServerVisible).BooleanValue;
 			webServerCheckBox.Visible = webServerVisible;
 
 			// The protocol list is shown only when the parameter set defines it. Otherwise the
 			// combo box and label keep their designer visibility.
-			if (a.ReadEnumeration<byte>(11).Exists) {
-				ExtEnumerationValue<byte>[] etherNetprotocols = a.ReadEnumeration<byte>(11).EnumValues;
+			if (a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).Exists) {
+				ExtEnumerationValue<byte>[] etherNetprotocols = a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).EnumValues;
 				etherNetProtocol.DataSource = etherNetprotocols;
 				etherNetProtocol.DisplayMember = "VisibleName";
 				etherNetProtocol.ValueMember = "Value";
@@ -193,21 +193,20 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 
 		private void ApplyIPAddressMode(IPAddressConfig model) {
 			byte mode = model.IPConfigMode;
-			// 0 is fixed, 1 BOOTP and 2 DHCP. Any other value checks no radio button but still
-			// disables the address fields.
+			// Any other value checks no radio button but still disables the address fields.
 			switch (mode) {
-				case (byte)0:
+				case IPConfigMode.FIXED:
 					fixedIPRadioButton.Checked = true;
 					break;
-				case (byte)1:
+				case IPConfigMode.BOOTP:
 					bootpRadioButton.Checked = true;
 					break;
-				case (byte)2:
+				case IPConfigMode.DHCP:
 					dhcpRadioButton.Checked = true;
 					break;
 			}
 
-			bool isStaticIP = (mode == (byte)0);
+			bool isStaticIP = (mode == IPConfigMode.FIXED);
 			// With the flag set, or in any mode but fixed, ac is never read here. That keeps this
 			// safe when ConfigureComponentAccess was skipped.
 			bool ipModeEditable = isStaticIP && !_controlsDisabled && ac.CheckEditable(ParamIDs.IpConfigMode);
@@ -288,7 +287,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 				// CheckedChanged fires on the button being unchecked too. Acting only on the
 				// checked one applies a mode switch once.
 				if (dhcpRadioButton.Checked == true) {
-					_model.IPConfigMode = (byte)2;
+					_model.IPConfigMode = IPConfigMode.DHCP;
 					ApplyIPAddressMode(_model);
 				}
 			}
@@ -298,7 +297,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 			RadioButton rb = sender as RadioButton;
 			if (rb == bootpRadioButton) {
 				if (bootpRadioButton.Checked == true) {
-					_model.IPConfigMode = (byte)1;
+					_model.IPConfigMode = IPConfigMode.BOOTP;
 					ApplyIPAddressMode(_model);
 				}
 			}
@@ -308,7 +307,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 			RadioButton rb = sender as RadioButton;
 			if (rb == fixedIPRadioButton) {
 				if (fixedIPRadioButton.Checked == true) {
-					_model.IPConfigMode = (byte)0;
+					_model.IPConfigMode = IPConfigMode.FIXED;
 					ApplyIPAddressMode(_model);
 				}
 			}

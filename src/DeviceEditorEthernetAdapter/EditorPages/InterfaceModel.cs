@@ -218,14 +218,14 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
             ParameterSetAdapter parameterSet = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
 
             // Parameter 10 is the fallback name, used only when parameter 12 does not exist.
-            StringParameter interf = parameterSet.ReadString(10);
+            StringParameter interf = parameterSet.ReadString((long)ParamIDs.InterfaceName);
 
             StringParameter ifName = parameterSet.ReadString(12);
             this.InterfaceName = ifName.Exists == true ? ifName.StringValue : interf.StringValue;
 
-            this.IPAddress = (byte[])parameterSet.ReadArray<byte>(0);
-            this.SubnetMask = (byte[])parameterSet.ReadArray<byte>(1);
-            this.DefaultGateway = (byte[])parameterSet.ReadArray<byte>(2);
+            this.IPAddress = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.IpAddress);
+            this.SubnetMask = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.SubnetMask);
+            this.DefaultGateway = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.Gateway);
 
             // read only nic
             _sReadOnlyNIC = (string)parameterSet.ReadString(10000003);
@@ -269,7 +269,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
             ParameterSetAdapter parameterSet = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
 
             // The name goes to both 10 and 12 so readers of either parameter stay in step.
-            parameterSet.Write(10, this.InterfaceName);
+            parameterSet.Write((long)ParamIDs.InterfaceName, this.InterfaceName);
 
             // Parameter 12 may be absent on older parameter sets, so it is created as a read/write
             // WSTRING before the write.
@@ -284,17 +284,17 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 
             if (this.IPAddress != null)
             {
-                parameterSet.Write(0, this.IPAddress);
+                parameterSet.Write((long)ParamIDs.IpAddress, this.IPAddress);
             }
 
             if (this.SubnetMask != null)
             {
-                parameterSet.Write(1, this.SubnetMask);
+                parameterSet.Write((long)ParamIDs.SubnetMask, this.SubnetMask);
             }
 
             if (this.DefaultGateway != null)
             {
-                parameterSet.Write(2, this.DefaultGateway);
+                parameterSet.Write((long)ParamIDs.Gateway, this.DefaultGateway);
             }
 
             // Written even when system settings were not available, in which case it stores false.
