@@ -184,30 +184,23 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 		/// </summary>
 		internal void CreateWatchpoints(IConnector con)
 		{
-			try
+			IParameterSet ps = con.HostParameterSet;
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.DeviceName), (varRef) => { DeviceName = wm.GetValue<string>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.Gateway), (varRef) => { Gateway = wm.GetArray<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.InterfaceName), (varRef) => { InterfaceName = wm.GetValue<string>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpAddress), (varRef) => { IpAddress = wm.GetArray<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpConfigMode), (varRef) => { IPConfigMode = wm.GetValue<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.MAC), (varRef) => { MAC = wm.GetArray<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.SubnetMask), (varRef) => { SubnetMask = wm.GetArray<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.WebServer), (varRef) => { WebServer = wm.GetValue<bool>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.ModuleStatus), (varRef) => { ModuleStatus = wm.GetValue<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.NetworkStatus), (varRef) => { NetworkStatus = wm.GetValue<byte>(varRef); });
+			wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.TransferRate), (varRef) => { TransferRate = wm.GetValue<byte>(varRef); });
+			// Parameter 111 is optional, so its watchpoint is made only when it exists.
+			EthernetProtocolVisible = ps.GetParameter((long)OnlineParamIDs.EthernetProtocol) != null;
+			if (EthernetProtocolVisible)
 			{
-				IParameterSet ps = con.HostParameterSet;
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.DeviceName), (varRef) => { DeviceName = wm.GetValue<string>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.Gateway), (varRef) => { Gateway = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.InterfaceName), (varRef) => { InterfaceName = wm.GetValue<string>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpAddress), (varRef) => { IpAddress = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.IpConfigMode), (varRef) => { IPConfigMode = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.MAC), (varRef) => { MAC = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.SubnetMask), (varRef) => { SubnetMask = wm.GetArray<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.WebServer), (varRef) => { WebServer = wm.GetValue<bool>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.ModuleStatus), (varRef) => { ModuleStatus = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.NetworkStatus), (varRef) => { NetworkStatus = wm.GetValue<byte>(varRef); });
-				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.TransferRate), (varRef) => { TransferRate = wm.GetValue<byte>(varRef); });
-				// Parameter 111 is optional, so its watchpoint is made only when it exists.
-				EthernetProtocolVisible = ps.GetParameter((long)OnlineParamIDs.EthernetProtocol) != null;
-				if (EthernetProtocolVisible)
-				{
-					wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.EthernetProtocol), (varRef) => { EtherNetProtocol = wm.GetValue<byte>(varRef); });
-				}
-			}
-			catch(Exception)
-			{
-				throw;
+				wm.CreateWatchpoint(ps.GetParameter((long)OnlineParamIDs.EthernetProtocol), (varRef) => { EtherNetProtocol = wm.GetValue<byte>(varRef); });
 			}
 		}
 
@@ -216,14 +209,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter
 		/// </summary>
 		internal void RemoveWatchpoints()
 		{
-			try
-			{
-				wm.RemoveWatchpoints();
-			}
-			catch(Exception)
-			{
-				throw;
-			}
+			wm.RemoveWatchpoints();
 
 		}
 		#endregion

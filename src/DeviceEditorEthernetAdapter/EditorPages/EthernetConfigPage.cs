@@ -118,8 +118,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 			var paramSetAdapter = new ParameterSetAdapter(connector.HostParameterSet as IParameterSet2);
 			// This host parameter decides whether the live status pages are set up at all. When it
 			// is false, statusModel and watchpointMonitor stay null.
-			var onlineInformationParameter = paramSetAdapter.ReadBool((long)OnlineParamIDs.OnlineStatusScreenEnabled);
-			_onlineStatusScreenEnabled = onlineInformationParameter.BooleanValue;
+			_onlineStatusScreenEnabled = paramSetAdapter.ReadBool((long)OnlineParamIDs.OnlineStatusScreenEnabled).BooleanValue;
 			
 			if (_onlineStatusScreenEnabled)
 			{
@@ -131,7 +130,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 
 				// setting up the watchpointmonitor
 				IDeviceObject device = connector.GetDeviceObject();
-				watchpointMonitor = new WatchpointMonitor(((IObject)device).MetaObject.ProjectHandle, ((IObject)device).MetaObject.ObjectGuid);
+				watchpointMonitor = new WatchpointMonitor(device.MetaObject.ProjectHandle, device.MetaObject.ObjectGuid);
 				watchpointMonitor.StartMonitoring += delegate(object sender, EventArgs args)
 				{
 					// The connector is fetched again on each start. If it is not an IConnector3 or

@@ -63,7 +63,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 						if (mac == null || mac.Length < 6)
 							mac = new byte[6];
 
-						string macString = String.Format(
+						macTextBox.Text = String.Format(
 							"{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", 
 							mac[0],
 							mac[1],
@@ -72,8 +72,6 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 							mac[4],
 							mac[5]
 							);
-
-						macTextBox.Text = macString;
 						break;
 
 					case "ModuleStatus":

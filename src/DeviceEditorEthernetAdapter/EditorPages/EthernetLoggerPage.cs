@@ -12,7 +12,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
         /// <summary>
         /// Module type of the Ethernet adapter
         /// </summary>
-        int ETHERNET_TYPE = (int)0x6f;
+        int ETHERNET_TYPE = 0x6f;
 
         /// <summary>
         /// Creates a ILoggerPageFilter for Ethernet connectors whose event logger is enabled

@@ -95,22 +95,18 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 
 		public void ConfigureComponents(IConnector con) {
 			ParameterSetAdapter a = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
-			ExtEnumerationValue<byte>[] transferRates = a.ReadEnumeration<byte>((long)ParamIDs.TransferRate).EnumValues;
-			transferRateComboBox.DataSource = transferRates;
+			transferRateComboBox.DataSource = a.ReadEnumeration<byte>((long)ParamIDs.TransferRate).EnumValues;
 			transferRateComboBox.DisplayMember = "VisibleName";
 			transferRateComboBox.ValueMember = "Value";
 
-			bool interfaceNameVisible = a.ReadBool((long)OnlineParamIDs.InterfaceNameVisible).BooleanValue;
-			interfaceNamePanel.Visible = interfaceNameVisible;
+			interfaceNamePanel.Visible = a.ReadBool((long)OnlineParamIDs.InterfaceNameVisible).BooleanValue;
 
-			bool webServerVisible = a.ReadBool((long)OnlineParamIDs.WebServerVisible).BooleanValue;
-			webServerCheckBox.Visible = webServerVisible;
+			webServerCheckBox.Visible = a.ReadBool((long)OnlineParamIDs.WebServerVisible).BooleanValue;
 
 			// The protocol list is shown only when the parameter set defines it. Otherwise the
 			// combo box and label keep their designer visibility.
 			if (a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).Exists) {
-				ExtEnumerationValue<byte>[] etherNetprotocols = a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).EnumValues;
-				etherNetProtocol.DataSource = etherNetprotocols;
+				etherNetProtocol.DataSource = a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).EnumValues;
 				etherNetProtocol.DisplayMember = "VisibleName";
 				etherNetProtocol.ValueMember = "Value";
 				etherNetProtocol.Visible = true;
@@ -252,8 +248,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnEtherNetProtocol_SelectedIndexChanged(object sender, EventArgs e) {
-			ComboBox cb = sender as ComboBox;
-			if (cb == etherNetProtocol) {
+			if (sender == etherNetProtocol) {
 				// SelectedItem is null when nothing is selected; the model then keeps its previous
 				// value.
 				ExtEnumerationValue<byte> value = etherNetProtocol.SelectedItem as ExtEnumerationValue<byte>;
@@ -264,8 +259,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnTransferRateComboBox_SelectedIndexChanged(object sender, EventArgs e) {
-			ComboBox cb = sender as ComboBox;
-			if (cb == transferRateComboBox) {
+			if (sender == transferRateComboBox) {
 				ExtEnumerationValue<byte> value = transferRateComboBox.SelectedItem as ExtEnumerationValue<byte>;
 				if (value != null) {
 					_model.TransferRate = value.Value;
@@ -274,16 +268,14 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnDeviceNameTextBox_TextChanged(object sender, EventArgs e) {
-			TextBox tb = sender as TextBox;
-			if (tb == networkNameTextBox) {
+			if (sender == networkNameTextBox) {
 				_model.DeviceName = networkNameTextBox.Text;
 				CheckDeviceNameLength();
 			}
 		}
 
 		private void OnDhcpRadioButton_CheckChanged(object sender, EventArgs e) {
-			RadioButton rb = sender as RadioButton;
-			if (rb == dhcpRadioButton) {
+			if (sender == dhcpRadioButton) {
 				// CheckedChanged fires on the button being unchecked too. Acting only on the
 				// checked one applies a mode switch once.
 				if (dhcpRadioButton.Checked == true) {
@@ -294,8 +286,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnBootpRadioButton_CheckChanged(object sender, EventArgs e) {
-			RadioButton rb = sender as RadioButton;
-			if (rb == bootpRadioButton) {
+			if (sender == bootpRadioButton) {
 				if (bootpRadioButton.Checked == true) {
 					_model.IPConfigMode = IPConfigMode.BOOTP;
 					ApplyIPAddressMode(_model);
@@ -304,8 +295,7 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnFixedIPRadioButton_CheckChanged(object sender, EventArgs e) {
-			RadioButton rb = sender as RadioButton;
-			if (rb == fixedIPRadioButton) {
+			if (sender == fixedIPRadioButton) {
 				if (fixedIPRadioButton.Checked == true) {
 					_model.IPConfigMode = IPConfigMode.FIXED;
 					ApplyIPAddressMode(_model);
@@ -314,36 +304,31 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		private void OnWebServerCheckBox_CheckChanged(object sender, EventArgs e) {
-			CheckBox cb = sender as CheckBox;
-			if (cb == webServerCheckBox) {
+			if (sender == webServerCheckBox) {
 				_model.WebServer = webServerCheckBox.Checked;
 			}
 		}
 
 		private void OnIPAddressControl_FieldChanged(object sender, EventArgs e) {
-			IPAddressControl ipctrl = sender as IPAddressControl;
-			if (ipctrl == ipAddressControl) {
+			if (sender == ipAddressControl) {
 				_model.IpAddress = ipAddressControl.GetAddressBytes();
 			}
 		}
 
 		private void OnSubnetIPAddressControl_FieldChanged(object sender, EventArgs e) {
-			IPAddressControl ipctrl = sender as IPAddressControl;
-			if (ipctrl == subnetIpAddressControl) {
+			if (sender == subnetIpAddressControl) {
 				_model.SubnetMask = subnetIpAddressControl.GetAddressBytes();
 			}
 		}
 
 		private void OnGatewayIPAddressControl_FieldChanged(object sender, EventArgs e) {
-			IPAddressControl ipctrl = sender as IPAddressControl;
-			if (ipctrl == gatewayIpAddressControl) {
+			if (sender == gatewayIpAddressControl) {
 				_model.Gateway = gatewayIpAddressControl.GetAddressBytes();
 			}
 		}
 
 		private void OnInterfaceNameTextBox_TextChanged(object sender, EventArgs e) {
-			TextBox tb = sender as TextBox;
-			if (tb == interfaceNameTextBox) {
+			if (sender == interfaceNameTextBox) {
 				_model.InterfaceName = interfaceNameTextBox.Text;
 				CheckInterfaceNameLength();
 			}

@@ -223,12 +223,12 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
             StringParameter ifName = parameterSet.ReadString(12);
             this.InterfaceName = ifName.Exists == true ? ifName.StringValue : interf.StringValue;
 
-            this.IPAddress = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.IpAddress);
-            this.SubnetMask = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.SubnetMask);
-            this.DefaultGateway = (byte[])parameterSet.ReadArray<byte>((long)ParamIDs.Gateway);
+            this.IPAddress = parameterSet.ReadArray<byte>((long)ParamIDs.IpAddress);
+            this.SubnetMask = parameterSet.ReadArray<byte>((long)ParamIDs.SubnetMask);
+            this.DefaultGateway = parameterSet.ReadArray<byte>((long)ParamIDs.Gateway);
 
             // read only nic
-            _sReadOnlyNIC = (string)parameterSet.ReadString(10000003);
+            _sReadOnlyNIC = parameterSet.ReadString(10000003);
 
             BoolParameter change = parameterSet.ReadBool(13);
             // System settings are offered only when parameter 13 exists, is ReadWrite, and the
@@ -254,10 +254,10 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
                 this.xSystemSettingsAvailable = false;
             }
 
-            this.InterfaceNameR = (string)parameterSet.ReadString(200); ;
-            this.IPAddressR = (byte[])parameterSet.ReadArray<byte>(201);
-            this.SubnetMaskR = (byte[])parameterSet.ReadArray<byte>(202);
-            this.DefaultGatewayR = (byte[])parameterSet.ReadArray<byte>(203);
+            this.InterfaceNameR = parameterSet.ReadString(200);
+            this.IPAddressR = parameterSet.ReadArray<byte>(201);
+            this.SubnetMaskR = parameterSet.ReadArray<byte>(202);
+            this.DefaultGatewayR = parameterSet.ReadArray<byte>(203);
         }
 
         /// <summary>
