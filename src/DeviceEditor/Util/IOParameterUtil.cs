@@ -57,15 +57,15 @@ namespace PELTELOR.ElreVia.DeviceEditor.Util
 		/// </summary>
 		static List<IParameter> findParamsBySection(IParameterSet2 pset, IParameterSection section)
 		{
-			List<IParameter> foundsections = new List<IParameter>();
+			List<IParameter> foundParams = new List<IParameter>();
 			foreach (object o in pset)
 			{
 				IParameter par = o as IParameter;
 				if (par!=null)
 					if (par.Section==section)
-						foundsections.Add(par);
+						foundParams.Add(par);
 			}
-			return foundsections;
+			return foundParams;
 		}
 		/// <summary>
 		/// Only top-level sections are searched; returns null for a null set or no match.
@@ -74,8 +74,8 @@ namespace PELTELOR.ElreVia.DeviceEditor.Util
 		{
 			if (pset!=null)
 			{
-				IParameterSection[] arection = pset.GetTopLevelSections();
-				foreach (IParameterSection section in arection)
+				IParameterSection[] arSections = pset.GetTopLevelSections();
+				foreach (IParameterSection section in arSections)
 				{
 				    if (section.Name == stName)
 						return section;

@@ -41,8 +41,8 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
             uint _uiInstance = uint.MaxValue;
             public EtherNetLoggerFilter(IConnector con)
             {
-                uint uiInerfaceID, uiInstanceID;
-                ((IIoProvider)con).GetModuleAddress(out uiInerfaceID, out uiInstanceID);
+                uint uiInterfaceID, uiInstanceID;
+                ((IIoProvider)con).GetModuleAddress(out uiInterfaceID, out uiInstanceID);
                 _uiInstance = uiInstanceID;
             }
 

@@ -94,19 +94,19 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 		}
 
 		public void ConfigureComponents(IConnector con) {
-			ParameterSetAdapter a = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
-			transferRateComboBox.DataSource = a.ReadEnumeration<byte>((long)ParamIDs.TransferRate).EnumValues;
+			ParameterSetAdapter parameterSetAdapter = new ParameterSetAdapter(con.HostParameterSet as IParameterSet2);
+			transferRateComboBox.DataSource = parameterSetAdapter.ReadEnumeration<byte>((long)ParamIDs.TransferRate).EnumValues;
 			transferRateComboBox.DisplayMember = "VisibleName";
 			transferRateComboBox.ValueMember = "Value";
 
-			interfaceNamePanel.Visible = a.ReadBool((long)OnlineParamIDs.InterfaceNameVisible).BooleanValue;
+			interfaceNamePanel.Visible = parameterSetAdapter.ReadBool((long)OnlineParamIDs.InterfaceNameVisible).BooleanValue;
 
-			webServerCheckBox.Visible = a.ReadBool((long)OnlineParamIDs.WebServerVisible).BooleanValue;
+			webServerCheckBox.Visible = parameterSetAdapter.ReadBool((long)OnlineParamIDs.WebServerVisible).BooleanValue;
 
 			// The protocol list is shown only when the parameter set defines it. Otherwise the
 			// combo box and label keep their designer visibility.
-			if (a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).Exists) {
-				etherNetProtocol.DataSource = a.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).EnumValues;
+			if (parameterSetAdapter.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).Exists) {
+				etherNetProtocol.DataSource = parameterSetAdapter.ReadEnumeration<byte>((long)ParamIDs.EthernetProtocol).EnumValues;
 				etherNetProtocol.DisplayMember = "VisibleName";
 				etherNetProtocol.ValueMember = "Value";
 				etherNetProtocol.Visible = true;

@@ -179,16 +179,16 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
         private void _selectInterfaceButton_Click(object sender, EventArgs e)
         {
             // Guid.Empty is passed when the connector is missing or is not an IConnector3.
-            Guid guidCanInterface = Guid.Empty;
+            Guid deviceGuid = Guid.Empty;
             IConnector3 conn = editor.ConnectorEditorFrame.GetConnector(editor.ConnectorId, false) as IConnector3;
             if (conn != null)
             {
-                guidCanInterface = conn.GetHost().MetaObject.ObjectGuid;
+                deviceGuid = conn.GetHost().MetaObject.ObjectGuid;
             }
 
-            DialogResult DialogResult = DialogResult.None;
-            IAdapterInfo info = APEnvironment.CreateNetworkAdapterFactory().GetAdapter(guidCanInterface, this.configModel.InterfaceName, this, out DialogResult);
-            if (info != null && DialogResult == DialogResult.OK)
+            DialogResult dialogResult = DialogResult.None;
+            IAdapterInfo info = APEnvironment.CreateNetworkAdapterFactory().GetAdapter(deviceGuid, this.configModel.InterfaceName, this, out dialogResult);
+            if (info != null && dialogResult == DialogResult.OK)
             {
                 configModel.InterfaceName = info.AdapterName;
                 configModel.MAC = info.GetAdapterMAC();
@@ -234,11 +234,11 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages
 
             // The redundant adapter is looked up by the redundancy object's device GUID, not by
             // this connector's host.
-            Guid guidCanInterface = redObj.DeviceObjectGuid;
+            Guid deviceGuid = redObj.DeviceObjectGuid;
 
-            DialogResult DialogResult = DialogResult.None;
-            IAdapterInfo info = APEnvironment.CreateNetworkAdapterFactory().GetAdapter(guidCanInterface, this.configModel.InterfaceNameR, this, out DialogResult);
-            if (info != null && DialogResult == DialogResult.OK)
+            DialogResult dialogResult = DialogResult.None;
+            IAdapterInfo info = APEnvironment.CreateNetworkAdapterFactory().GetAdapter(deviceGuid, this.configModel.InterfaceNameR, this, out dialogResult);
+            if (info != null && dialogResult == DialogResult.OK)
             {
                 configModel.InterfaceNameR = info.AdapterName;
                 if (!info.AdapterLegacy)
