@@ -189,7 +189,8 @@ namespace PELTELOR.ElreVia.DeviceEditorEthernetAdapter.EditorPages {
 
 		private void ApplyIPAddressMode(IPAddressConfig model) {
 			byte mode = model.IPConfigMode;
-			// Any other value checks no radio button but still disables the address fields.
+			// A mode other than these three checks no radio button but still disables the address
+			// fields.
 			switch (mode) {
 				case IPConfigMode.FIXED:
 					fixedIPRadioButton.Checked = true;
